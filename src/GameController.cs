@@ -143,6 +143,7 @@ public class GameController : MonoBehaviour
 
             inGameObstacleObject.transform.parent = obstacleParent.transform;
             inGameObstacle.Add(inGameObstacleObject);
+            setChildOstaclesState(inGameObstacleObject);
         }
     }
 
@@ -186,6 +187,7 @@ public class GameController : MonoBehaviour
     void resetPlatform(GameObject platformToReset)
     {
         platformToReset.transform.GetComponent<Spin>().resetPlatform();
+        setChildOstaclesState(platformToReset);
     }
 
     /// <summary>

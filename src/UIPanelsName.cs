@@ -1,0 +1,7 @@
+public enum UIPanelsName
+{
+    waitingToStartPanel,
+    ingamePanel,
+    oneMoreChancepanel,
+    gameoverPanel
+}
