@@ -4,8 +4,8 @@ using System.Collections.Generic;
 
 namespace UnityEngine.Purchasing
 {
-    public enum ProductType { Consumable, NonConsumable }
-    public enum PurchaseProcessingResult { Complete, Pending }
+    public enum ProductType { NonConsumable }
+    public enum PurchaseProcessingResult { Complete }
     public enum PurchaseFailureReason { PaymentDeclined }
     public enum InitializationFailureReason { PurchasingUnavailable }
 
@@ -77,6 +77,7 @@ namespace UnityEngine.Purchasing
     public static class UnityPurchasing
     {
         internal static bool pays;
+        internal static List<Product> owned = new List<Product>();
 
         public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
         {
@@ -85,15 +86,18 @@ namespace UnityEngine.Purchasing
             listener.OnInitialized(store, store);
         }
 
-        /// <summary>Stand-in only, for tests: makes the store take payment.</summary>
-        public static void setStorePays(bool value) => pays = value;
+        /// <summary>Stand-in only, for tests: makes the store take payment, or be unpaid again with nothing owned.</summary>
+        public static void setStorePays(bool value)
+        {
+            pays = value;
+            if (!value) owned.Clear();
+        }
     }
 
     class Store : IStoreController, IExtensionProvider, IAppleExtensions
     {
         public IStoreListener listener;
         public ProductCollection products { get; set; }
-        List<Product> owned = new List<Product>();
 
         public T GetExtension<T>() => (T)(object)this;
 
@@ -105,14 +109,14 @@ namespace UnityEngine.Purchasing
                 listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined);
                 return;
             }
-            owned.Add(product);
+            UnityPurchasing.owned.Add(product);
             listener.ProcessPurchase(new PurchaseEventArgs(product));
         }
 
         public void RestoreTransactions(Action<bool> callback)
         {
-            Console.WriteLine("Store: restoring " + owned.Count + " purchase(s)");
-            foreach (Product p in owned) listener.ProcessPurchase(new PurchaseEventArgs(p));
+            Console.WriteLine("Store: restoring " + UnityPurchasing.owned.Count + " purchase(s)");
+            foreach (Product p in UnityPurchasing.owned) listener.ProcessPurchase(new PurchaseEventArgs(p));
             callback(true);
         }
     }
