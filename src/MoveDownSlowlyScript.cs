@@ -48,7 +48,7 @@ public class MoveDownSlowlyScript : MonoBehaviour
 
 
             float d = Time.smoothDeltaTime * speed;
-            gameObject.transform.Translate(new Vector3(gameObject.transform.position.x, gameObject.transform.position.x - (d), gameObject.transform.position.z));
+            gameObject.transform.Translate(new Vector3(0, -d, 0));
         }
     }
 }

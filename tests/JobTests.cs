@@ -158,6 +158,12 @@ public class JobTests
             Example.run("wait 1");
             Assert.Equal(-speed, stackY() - before, 2);
         }
+
+        // A stack off the centre keeps its x and z and sinks by speed times frame time alone.
+        Transform stack = GameController.instance.obstacleParent.transform;
+        stack.position = new Vector3(1, 0, 2);
+        Example.run("wait 1");
+        Assert.Equal((1f, -0.6f, 2f), (stack.position.x, (float)Math.Round(stack.position.y, 2), stack.position.z));
     }
 
     [Fact]
