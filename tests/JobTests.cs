@@ -163,7 +163,8 @@ public class JobTests
         Transform stack = GameController.instance.obstacleParent.transform;
         stack.position = new Vector3(1, 0, 2);
         Example.run("wait 1");
-        Assert.Equal((1f, -0.6f, 2f), (stack.position.x, (float)Math.Round(stack.position.y, 2), stack.position.z));
+        Assert.Equal(-0.6f, stackY(), 2);
+        Assert.Equal((1f, 2f), (stack.position.x, stack.position.z));
     }
 
     [Fact]
