@@ -139,7 +139,7 @@ public class GameController : MonoBehaviour
             // Starting platforms sit at 1.11, 2.22, 3.33 and so on. Recycling uses
             // distanceBetweenObstacles instead, so keep the two equal for even spacing.
             Vector3 pos = new Vector3(0, (i + 1) * 1.11f, 0);
-            GameObject inGameObstacleObject = Instantiate(obstaclePrefab, pos, Quaternion.identity) as GameObject;
+            GameObject inGameObstacleObject = Instantiate(obstaclePrefab, pos, Quaternion.identity);
 
             inGameObstacleObject.transform.parent = obstacleParent.transform;
             inGameObstacle.Add(inGameObstacleObject);
@@ -164,7 +164,7 @@ public class GameController : MonoBehaviour
         GameObject firstObsatacle = inGameObstacle[0];
 
         //get the last object from the inGameObstacle array
-        GameObject lastObsatacle = inGameObstacle[inGameObstacle.Count - 1].gameObject;
+        GameObject lastObsatacle = inGameObstacle[inGameObstacle.Count - 1];
 
         Vector3 newPosition = new Vector3(lastObsatacle.transform.position.x,
             lastObsatacle.transform.position.y + distanceBetweenObstacles, lastObsatacle.transform.position.z);
@@ -219,17 +219,17 @@ public class GameController : MonoBehaviour
             {
                 if (i == random_Number)
                 {
-                    childObstaclesArray[i].gameObject.SetActive(true);
+                    childObstaclesArray[i].SetActive(true);
                 }
                 else
                 {
-                    childObstaclesArray[i].gameObject.SetActive(false);
+                    childObstaclesArray[i].SetActive(false);
                 }
 
             }
             else
             {
-                childObstaclesArray[i].gameObject.SetActive(false);
+                childObstaclesArray[i].SetActive(false);
             }
 
         }
