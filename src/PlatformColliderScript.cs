@@ -104,7 +104,6 @@ public class PlatformColliderScript : MonoBehaviour
 
                 // Only the OnEnable triggered by recycling clears this again.
                 shouldCollide = false;   // not to enter collision when the player slide over the platform
-                GameObject colliderObject = collision.collider.gameObject;
 
                 //Move the hole thing a little bit down
                 MoveGrandParentDown();
